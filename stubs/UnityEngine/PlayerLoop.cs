@@ -77,11 +77,11 @@ namespace UnityEngine
         /// <summary>Calls a message by name, private ones included; an exception is logged, as the engine does.</summary>
         private static void Send(MonoBehaviour behaviour, string message, object argument = null, bool enabledOnly = false)
         {
-            MethodInfo method = behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (enabledOnly && !behaviour.enabled)
             {
                 return;
             }
+            MethodInfo method = behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             try
             {
                 method?.Invoke(behaviour, method.GetParameters().Length == 0 ? null : new[] { argument });
