@@ -65,9 +65,6 @@ public class CAIThrow : MonoBehaviour
         }
         else if (MyRandom < -0.2 && ReadyToThrow)
         {
-            // This is cleared before the search, so if no obstacle lies ahead the ball never
-            // throws.
-            ReadyToThrow = false;
             for (int i = 0; i < ObstaclesForPlayer.Count; i++)
             {
                 // Picks the first listed obstacle whose Z is beyond the thrower, so the list order
@@ -75,6 +72,7 @@ public class CAIThrow : MonoBehaviour
                 if (PosOfAI.z < ObstaclesForPlayer[i].transform.position.z)
                 {
                     MyVelocityVector = ObstaclesForPlayer[i].transform.position - PosOfAI;
+                    ReadyToThrow = false;
                     RigidBody.velocity = MyVelocityVector;
                     IsAIThrow = true;
                     Destroy(GetComponent<MeshRenderer>(), 3f);
@@ -85,12 +83,12 @@ public class CAIThrow : MonoBehaviour
         }
         else if (-0.2 <= MyRandom && MyRandom <= 0.8 && ReadyToThrow)
         {
-            ReadyToThrow = false;
             for (int i = 0; i < ObstaclesForAI.Count; i++)
             {
                 if (PosOfAI.z < ObstaclesForAI[i].transform.position.z)
                 {
                     MyVelocityVector = ObstaclesForAI[i].transform.position - PosOfAI;
+                    ReadyToThrow = false;
                     RigidBody.velocity = MyVelocityVector;
                     IsAIThrow = true;
                     Destroy(GetComponent<MeshRenderer>(), 3f);

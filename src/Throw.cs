@@ -40,10 +40,9 @@ public class Throw : MonoBehaviour
             Debug.Log(Input.mousePosition.x);
             Debug.Log(Input.mousePosition.y);
 
-            // Offsets the cursor so that (500,1000) in screen pixels means a straight throw; the
-            // pixel values do not depend on resolution.
-            X = Input.mousePosition.x - 500;
-            Y = Input.mousePosition.y - 1000; ;
+            // Offsets the cursor so that the screen's centre means a straight throw.
+            X = Input.mousePosition.x - Screen.width / 2f;
+            Y = Input.mousePosition.y - Screen.height / 2f; ;
             Vector3 myLocation = transform.position;
             // Z is fixed at ZPower; for example X=100, fixedDeltaTime=0.02 and XPower=5 give 10
             // sideways.
@@ -64,15 +63,13 @@ public class Throw : MonoBehaviour
                     Clone[i] = Instantiate(AimTracker, KonumVectorArr[i + 1], transform.rotation);
                 }
             }
-            // When the aim changes, the markers are hidden and a redraw is flagged for the next
+            // When the aim changes, the markers are removed and a redraw is flagged for the next
             // frame.
             if (TMPX != X || TMPY != Y)
             {
                 for (int i = 0; i <= 7; i++)
                 {
-                    // Only the renderer is destroyed, so each redraw leaves the old marker
-                    // GameObjects in the scene.
-                    Destroy(Clone[i].GetComponent<MeshRenderer>());
+                    Destroy(Clone[i].gameObject);
                 }
                 IsAimReadyForScene = true;
                 TMPX = X;
@@ -87,12 +84,12 @@ public class Throw : MonoBehaviour
             // reaches null clones.
             for (int i = 0; i <= 7; i++)
             {
-                Destroy(Clone[i].GetComponent<MeshRenderer>());
+                Destroy(Clone[i].gameObject);
             }
             RigidBody.useGravity = true;
             RigidBody.velocity = VelocityVector;
             Destroy(GetComponent<MeshRenderer>(), 3f);
-            Destroy(this, 3);
+            Destroy(this);
         }
 
     }

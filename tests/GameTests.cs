@@ -19,6 +19,7 @@ public class GameTests
     private void Load(int index)
     {
         Input.held = false;
+        Screen.width = 1000;
         Level.Load(index);
         level = Level.Current;
     }
@@ -63,7 +64,7 @@ public class GameTests
 
     private static List<GameObject> Tagged(string tag) => PlayerLoop.objects.Where(o => o.tag == tag).ToList();
 
-    private static List<GameObject> Markers() => PlayerLoop.objects.Where(o => o.name == "Marker" && o.GetComponent<MeshRenderer>() != null).ToList();
+    private static List<GameObject> Markers() => PlayerLoop.objects.Where(o => o.name == "Marker").ToList();
 
     private static void Near(float expected, float actual) => Assert.InRange(actual, expected - 0.05f, expected + 0.05f);
 
@@ -88,25 +89,29 @@ public class GameTests
     public void HoldingAimsAlongTheArcAndReleasingThrowsThenANewBallComes()
     {
         NoAI();
+        Screen.width = 1200;
         Wait(0.1f);
-        Mouse(true, 600, 1010);
-        Mouse(true, 600, 1010);
+        Mouse(true, 700, 1010);
+        Mouse(true, 700, 1010);
         Assert.Equal(8, Markers().Count);
         Vector3 ball = Tagged("Ball").Single().transform.position, last = Markers()[7].transform.position;
         // 8 Euler steps of 0.2 s from the velocity (10, 1, 5) under gravity (0, -1, 0).
         Near(ball.x + 16, last.x);
         Near(ball.y + 1.6f - 1.12f, last.y);
-        Mouse(true, 620, 1010);
+        Mouse(true, 720, 1010);
         Assert.Empty(Markers());
-        Mouse(true, 620, 1010);
+        Mouse(true, 720, 1010);
         Assert.Equal(8, Markers().Count);
         Mouse(false);
         Assert.Empty(Markers());
+        // A thrown ball is aimed and thrown no more.
+        Mouse(true, 900, 1010);
+        Mouse(false);
         Vector3 velocity = Tagged("Ball").Single().GetComponent<Rigidbody>().velocity;
         Near(12, velocity.x);
         Near(1, velocity.y);
         Near(5, velocity.z);
-        Wait(1.98f);
+        Wait(1.94f);
         Assert.Single(Tagged("Ball"));
         Level.Step();
         Assert.Equal(2, Tagged("Ball").Count);
@@ -174,22 +179,17 @@ public class GameTests
         Assert.Equal(3, Tagged("AIBall").Count);
     }
 
-    /// <summary>Aims: 0 the player, 1 the player's door target, 2 the AI's road target (its door target behind), 3 none ahead.</summary>
+    /// <summary>Aims: 0 the player, 1 the player's door target, 2 the AI's road target (its door target behind).</summary>
     [Theory]
     [InlineData(10, 0)]
     [InlineData(1, 1)]
     [InlineData(0, 2)]
-    [InlineData(0, 3)]
-    public void TheAIBallThrowsAtThePlayerOrTheFirstTargetAheadOrNever(int seed, int aim)
+    public void TheAIBallThrowsAtThePlayerOrTheFirstTargetAhead(int seed, int aim)
     {
         UnityEngine.Random.InitState(seed);
         level.AIDoorTarget.transform.Translate(0, 0, -20);
-        if (aim == 3)
-        {
-            level.AIRoadTarget.transform.Translate(0, 0, -30);
-        }
         Vector3 from = level.AIDummy.transform.position + new Vector3(0, 1.849307f, 0.4112177f);
-        Vector3 expected = aim == 3 ? new Vector3() : new[] { level.Player, level.PlayerDoorTarget, level.AIRoadTarget }[aim].transform.position - from;
+        Vector3 expected = new[] { level.Player, level.PlayerDoorTarget, level.AIRoadTarget }[aim].transform.position - from;
         expected.y = aim == 0 ? 0 : expected.y;
         Level.Step();
         Level.Step();

@@ -176,6 +176,12 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>The screen's size in pixels, which the host sets.</summary>
+    public static class Screen
+    {
+        public static int width = 1000, height = 2000;
+    }
+
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
