@@ -145,7 +145,7 @@ public class Level
     public string State()
     {
         string played = Finish.GetComponent<ParticleSystem>().isPlaying ? "played" : "-", cursor = Cursor.texture != null ? "set" : "-";
-        int markers = PlayerLoop.objects.Count(o => o.name == "Marker" && o.GetComponent<MeshRenderer>() != null);
+        int markers = PlayerLoop.objects.Count(o => o.name == "Marker");
         return $"t={Time.time:F2} level {SceneManager.GetActiveScene().buildIndex} | {Runner(Player)} | {Runner(AI)} | markers {markers} | "
             + $"doors {Door(PlayerDoor)} {Door(AIDoor)} | roads {Colour(PlayerRoad)} {Colour(AIRoad)} | finish {played} | cursor {cursor}";
     }
