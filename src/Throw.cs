@@ -42,13 +42,12 @@ public class Throw : MonoBehaviour
 
             // Offsets the cursor so that the screen's centre means a straight throw.
             X = Input.mousePosition.x - Screen.width / 2f;
-            Y = Input.mousePosition.y - Screen.height / 2f; ;
-            Vector3 myLocation = transform.position;
+            Y = Input.mousePosition.y - Screen.height / 2f;
             // Z is fixed at ZPower; for example X=100, fixedDeltaTime=0.02 and XPower=5 give 10
             // sideways.
             VelocityVector = new Vector3(X * Time.fixedDeltaTime * XPower, Y * Time.fixedDeltaTime * YPower, ZPower);
             HizVectorArr[0] = VelocityVector;
-            KonumVectorArr[0] = myLocation;
+            KonumVectorArr[0] = transform.position;
 
             if (IsAimReadyForScene)
             {
